@@ -16,4 +16,11 @@ public class RDCommandTests
         new RDCommand("_IABOUT ").Execute(null);
         Assert.Equal("_IABOUT ", doc.CommandLine);
     }
+
+    [Fact]
+    public void ExecuteWithNoDrawingOpenDoesNotThrow()
+    {
+        Application.DocumentManager.MdiActiveDocument = null;
+        Assert.Null(Record.Exception(() => new RDCommand("_IABOUT ").Execute(null)));
+    }
 }

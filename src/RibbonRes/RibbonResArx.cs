@@ -164,6 +164,7 @@ namespace Autodesk.RasterDesign.RibbonRes
                 if (regKey != null)
                 {
                     string path = regKey.GetValue("LOADER", "") as string;
+                    regKey.Close();
                     if (!string.IsNullOrEmpty(path))
                     {
                         // Keeps the loader's folder, including the trailing backslash, and appends
@@ -222,7 +223,7 @@ namespace Autodesk.RasterDesign.RibbonRes
         public void Execute(object parameter)
         {
             if (!string.IsNullOrEmpty(m_sMacro))
-                Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument.SendStringToExecute(m_sMacro, true, false, true);   
+                Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument?.SendStringToExecute(m_sMacro, true, false, true);   
         }
     }
 }
