@@ -93,8 +93,7 @@ namespace Autodesk.RasterDesign.RibbonRes
                 string sHelpDocPath = getHelpDocPath();
                 if (!string.IsNullOrEmpty(sHelpDocPath))
                 {
-                    Uri uriHelpSource = new Uri(sHelpDocPath);
-                    itemHelp.HelpSource = uriHelpSource;
+                    itemHelp.HelpSource = new Uri(sHelpDocPath);
                 }
             }
             catch (System.Exception)
@@ -103,13 +102,11 @@ namespace Autodesk.RasterDesign.RibbonRes
             }
 
             // The trailing space acts as Enter on the command line and ends the command input.
-            RDCommand rdCommand = new RDCommand("_BROWSER http://www.user-site.example/raster ");
-            itemHomePage.CommandHandler = rdCommand;
+            itemHomePage.CommandHandler = new RDCommand("_BROWSER http://www.user-site.example/raster ");
             itemHomePage.Image = getImageByIcon(RibbonResource.AeciWww16);
             itemHomePage.LargeImage = getImageByIcon(RibbonResource.AeciWww32);
 
-            RDCommand rdCommand2 = new RDCommand("_IABOUT ");
-            itemAbout.CommandHandler = rdCommand2;
+            itemAbout.CommandHandler = new RDCommand("_IABOUT ");
         }
 
         private void AddMenuItemToAppFrame(RibbonMenuItem itemRoot)
@@ -171,10 +168,9 @@ namespace Autodesk.RasterDesign.RibbonRes
                         // the help file. For example, "C:\X\a.dll" becomes
                         // "C:\X\Help\ard_main.chm". If the value has no backslash, LastIndexOf
                         // returns -1 and the prefix is empty, leaving a relative path.
-                        path = System.IO.Path.Combine(
+                        return System.IO.Path.Combine(
                             path.Substring(0, path.LastIndexOf(@"\") + 1),
                             @"Help\ard_main.chm");
-                        return path;
                     }
                 }
 
@@ -191,12 +187,10 @@ namespace Autodesk.RasterDesign.RibbonRes
         {
             // The bitmap takes the icon's own width and height, so 16 and 32 pixel icons keep
             // their size.
-            BitmapSource bs = System.Windows.Interop.Imaging.CreateBitmapSourceFromHIcon(
+            return System.Windows.Interop.Imaging.CreateBitmapSourceFromHIcon(
                                                             ico.Handle,
                                                             new Int32Rect(0, 0, ico.Width, ico.Height),
                                                             BitmapSizeOptions.FromWidthAndHeight(ico.Width, ico.Height));
-
-            return bs;
         }
     }
 
